@@ -51,7 +51,7 @@ namespace ZnybInterface.MainClass.WebService
             };
             // These references cover the types the generated proxy code uses.
             para.ReferencedAssemblies.Add("System.dll");
-            para.ReferencedAssemblies.Add("System.XML.dll");
+            para.ReferencedAssemblies.Add("System.Xml.dll");
             para.ReferencedAssemblies.Add("System.Web.Services.dll");
             para.ReferencedAssemblies.Add("System.Data.dll");
             CompilerResults compileResults = cSharpProvider.CompileAssemblyFromDom(para, cSharpUnit);
