@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using ZnCommon.MyDataConnection;
+using ZnCommon.ZnClass;
 
 namespace ZnybStart
 {
@@ -15,6 +16,9 @@ namespace ZnybStart
             Application.EnableVisualStyles();
             // 数据库文件不存在时在此创建
             RunSqlCommon.GetConstring();
+            // 这里没有 COM：ybType 写的是银海组件替身的类型名时，由它取得组件类型
+            Type yhType = Type.GetType(ZnReadWriteIniFile.IniReadN("ZnIgdjm.ini", "ybType", ""));
+            if (yhType != null) WeldeDor.YhClass.YhInterfac._yhType = yhType;
             Application.Run(new FrmStart());
         }
     }
