@@ -17,7 +17,7 @@ namespace ZnybInterface.MainFrm
         private readonly string _code;
         private readonly int _minLength;
         private readonly DataTable _dtXm = new DataTable();
-        private readonly BindingSource _bsXm = new BindingSource();
+        protected readonly BindingSource _bsXm = new BindingSource();
         private readonly BindingSource _bsMl = new BindingSource();
         private readonly string[] _mlCols;
         private readonly TextBox T项目检索 = new TextBox { Dock = DockStyle.Top };
