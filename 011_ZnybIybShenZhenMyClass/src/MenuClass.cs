@@ -15,7 +15,7 @@ namespace ZnybIybShenZhen.MyClass
 
         public static void InZy()
         {
-            LoadMenu.LoadDockForm(new FrmMain(), "InYb");
+            LoadMenu.LoadDockForm(new Ipublic.Izy.Frm_public住院医保结算管理系统(), "InYb");
         }
 
         /// <summary>
