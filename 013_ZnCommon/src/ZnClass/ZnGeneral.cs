@@ -94,9 +94,9 @@ namespace ZnCommon.ZnClass
         {
             return Math.Round(value, 2, MidpointRounding.AwayFromZero);
         }
-        public static decimal GetDecimalRound4(decimal value)
+        public static decimal GetDecimalRound4(object value)
         {
-            return Math.Round(value, 4, MidpointRounding.AwayFromZero);
+            return Math.Round(GetValueDecimal(value), 4, MidpointRounding.AwayFromZero);
         }
         /// <summary>
         /// 长度 8：yyyyMMdd，10：yyyy-MM-dd，14：yyyyMMddHHmmss，其它：yyyy-MM-dd HH:mm:ss
