@@ -16,7 +16,7 @@ namespace ZnybInhWelroFen.MyClass
         {
             // Opens the settlement management form as a docked window under the key "InNh", rather
             // than as a modal dialog.
-            ZnybInterface.MainClass.LoadMenu.LoadDockForm(new ZnybInhWelroFen.MyFrm.Frm农合结算管理(), "InNh");
+            ZnybInterface.MainClass.LoadMenu.LoadDockForm(new Ipublic.Izy.Frm_public住院医保结算管理系统(), "InNh");
         }
        
         /// <summary>
@@ -88,7 +88,7 @@ namespace ZnybInhWelroFen.MyClass
 
         private static void 新农合结算查询_Click(object sender, EventArgs e)
         {
-            MyFrm.Frm医保本地查询 LinQuery = new MyFrm.Frm医保本地查询();
+            Ipublic.Ifrm.Frm_PublicHis结算查询 LinQuery = new Ipublic.Ifrm.Frm_PublicHis结算查询();
             ZnybInterface.MainClass.LoadMenu.LoadDockForm(LinQuery, "医保本地查询");
         }
     }
