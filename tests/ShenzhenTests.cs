@@ -24,7 +24,6 @@ namespace Znyb.Tests
         public ShenzhenTests()
         {
             Db.Reset();
-            File.Copy(Path.Combine(Dir, "jacorb.ior"), Path.Combine(Application.StartupPath, "jacorb.ior"), true);
             File.WriteAllText(Path.Combine(Dir, "szssc.txt"), "Y001\n");
             File.WriteAllLines(Path.Combine(Dir, "shenzhen.txt"), new[]
             {
