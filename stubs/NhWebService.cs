@@ -24,13 +24,16 @@ namespace Znyb.Stubs
         private readonly HttpListener listener = new HttpListener();
         public string Url { get; }
 
-        /// <summary>Starts listening on a free port of 127.0.0.1; Dispose stops it.</summary>
-        public NhWebService()
+        /// <summary>Starts listening on the port (0: a free one) of 127.0.0.1; Dispose stops it.</summary>
+        public NhWebService(int port = 0)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            if (port == 0)
+            {
+                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
             listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
             listener.Start();
             Url = string.Format("http://127.0.0.1:{0}/NhWebService.asmx", port);

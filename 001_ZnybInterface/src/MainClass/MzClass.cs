@@ -15,7 +15,7 @@ namespace ZnybInterface.MainClass
     /// <summary>
     /// 门诊页面使用的公用函数
     /// </summary>
-    public partial class MzClass
+    public class MzClass
     {
         /// <summary>
         /// 门诊收费
@@ -35,7 +35,7 @@ namespace ZnybInterface.MainClass
             {
                 case InterfaceType.InterfaceEnum.ybYinHai:   //门诊医保 银海医院
 
-                    ZnybIybYinHai.MyFrm.FrmYh门诊结算 _frmMzsf = new ZnybIybYinHai.MyFrm.FrmYh门诊结算(_drCfmxbx, _dtCfq);
+                    RenvoNia.MyFrm.Frm2_1门诊前台结算 _frmMzsf = new RenvoNia.MyFrm.Frm2_1门诊前台结算(_drCfmxbx, _dtCfq);
                     // The amount must be read after ShowDialog returns and before Dispose, since
                     // it is only final once the dialog has closed.
                     _frmMzsf.ShowDialog();
@@ -44,7 +44,7 @@ namespace ZnybInterface.MainClass
                     break;
                 case InterfaceType.InterfaceEnum.ybPanZhiHua:   //攀枝花医保
 
-                    ZnybIybPanZhiHua.PzhFrm.FrmPzh门诊结算 _frmMzsfPzh = new ZnybIybPanZhiHua.PzhFrm.FrmPzh门诊结算(_drCfmxbx, _dtCfq);
+                    RenvoNia.MyFrm.Frm2_1门诊前台结算 _frmMzsfPzh = new RenvoNia.MyFrm.Frm2_1门诊前台结算(_drCfmxbx, _dtCfq);
                     _frmMzsfPzh.ShowDialog();
                     dYbjsje = _frmMzsfPzh._decYbjz;
                     _frmMzsfPzh.Dispose();
@@ -94,7 +94,7 @@ namespace ZnybInterface.MainClass
                     _frmMzsfShenZhen.Dispose();
                     break;
                 case InterfaceType.InterfaceEnum.ybGuangXiGuiGang:  //广西贵港医保 门诊前台结算
-                    ZnybIybGuangXiGuiGang.MyFrm.Frm2_1门诊前台结算 _frmMzsfGuangxiGuiGang = new ZnybIybGuangXiGuiGang.MyFrm.Frm2_1门诊前台结算(_drCfmxbx, _dtCfq);
+                    RenvoNia.MyFrm.Frm2_1门诊前台结算 _frmMzsfGuangxiGuiGang = new RenvoNia.MyFrm.Frm2_1门诊前台结算(_drCfmxbx, _dtCfq);
                     _frmMzsfGuangxiGuiGang.ShowDialog();
                     dYbjsje = _frmMzsfGuangxiGuiGang._decYbjz;
                     _frmMzsfGuangxiGuiGang.Dispose();
@@ -146,7 +146,7 @@ namespace ZnybInterface.MainClass
             switch (_interfaceEnum)
             {
                 case InterfaceType.InterfaceEnum.ybYinHai:
-                    _dr = ZnybIybYinHai.MyClass.HisClass.GetYb03();
+                    _dr = new HisInterfac().GetYb03(null);
                     if (_dr != null)
                     {
                         // A null form is allowed for this interface, so callers can fetch the row
@@ -173,8 +173,7 @@ namespace ZnybInterface.MainClass
                     break;
                 case InterfaceType.InterfaceEnum.ybPanZhiHua:
                     string Ybcardno = string.Empty;
-                    // The card number comes back through the ref argument but is not used here.
-                    _dr = ZnybIybPanZhiHua.MyClass.PzhHisClass.GetYb03(ref Ybcardno);
+                    _dr = new HisInterfac().GetYb03(null);
                     if (_dr != null)
                     {
                         if (frmRy != null)
@@ -299,7 +298,7 @@ namespace ZnybInterface.MainClass
                     // showing.
                     frmRy.T医疗证号.Text = "";
                     HisInterfac nhclass1 = new HisInterfac();
-                    _dr = ZnybIybGuangXiGuiGang.MyClass.MyClass.GzGetYb03();
+                    _dr = RenvoNia.MyClass.MyClass.GzGetYb03();
                     if (_dr != null)
                     {
                         nhclass1.UpDm(ref _dr);
@@ -468,6 +467,83 @@ namespace ZnybInterface.MainClass
             tMc.Text = strReturn[1];
             // Focus goes to the name box so the user can check or edit the name picked.
             tMc.Focus();       
+        }
+        /// <summary>
+        /// 得到Binding中的行
+        /// </summary>
+        /// <param name="bs"></param>
+        /// <returns></returns>
+        public static DataRow GetBsCurrent(BindingSource bs)
+        {
+            // The cast yields null when nothing is selected or the current item is not a data row
+            // view.
+            DataRowView dr = bs.Current as System.Data.DataRowView;
+            if (dr == null)
+            {
+                // The user is told to select a record and null is returned, so callers must check
+                // for null.
+                ZnGeneral.JbMess("请选择记录后继续！");return null;
+            }
+            return dr.Row;
+        }
+
+        /// <summary>
+        /// SQL 字符串中的单引号转义
+        /// </summary>
+        private static string SqlText(object value)
+        {
+            string s = Convert.ToString(value);
+            // Each single quote is doubled, for example O'Neil becomes O''Neil, so the value stays
+            // inside one quoted SQL literal.
+            return s == null ? null : s.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// 临泉农合信息修改
+        /// </summary>
+        /// <param name="strZyh">病人住院号</param>
+        /// <param name="dZfy"></param>
+        /// <param name="dBsje"></param>
+        public static void UpZyBsje(string strZyh, decimal dZfy, decimal dBsje, string bz)
+        {
+            // The personal payment is worked out in SQL as total minus covered, for example
+            // 1200.50 minus 800.00 gives 400.50; the covered amount fills both fhbzje and cf_ybjz.
+            ZnCommon.MyDataConnection.RunSqlCommon.RunMysql(string.Format(@"update zy_fzxxb set GZZFY={1},fhbzje={2},cf_ybjz={2},BZ='{3}',CF_GRJF={1}-{2} where zy_zyh='{0}'", 
+                SqlText(strZyh), dZfy, dBsje, SqlText(bz)), "");
+        }
+        /// <summary>
+        /// Same amounts as the overload above, but the in-memory row is updated first so the grid
+        /// shows them, and BZ and CF_GRJF are left unchanged.
+        /// </summary>
+        public static void UpZyBsje(DataRow drBl, decimal dZfy,decimal dBsje)
+        {
+            drBl["GZZFY"] = dZfy;
+            drBl["fhbzje"] = dBsje;
+            drBl["cf_ybjz"] = dBsje;
+            ZnCommon.MyDataConnection.RunSqlCommon.RunMysql(string.Format(@"update zy_fzxxb set GZZFY={1},fhbzje={2},cf_ybjz={2} where zy_zyh='{0}'",
+                    SqlText(drBl["xx_zyh"]), dZfy, dBsje), "");
+
+        }
+
+        /// <summary>
+        /// 平湖  查询时修改已退费传输数据状态 CZ=1
+        /// </summary>
+        public static void UpLocaDataCancel(string jylsh, DataRow drQuery)
+        {
+            // Only the first row matching the transaction serial number is marked; when none
+            // matches, neither table nor row changes.
+            DataTable dt = ZnCommon.MyDataConnection.MySql.GetDataTable("*", "YB_CQJSMAIN", string.Format("JYLSH='{0}'", SqlText(jylsh)));
+            if (dt.Rows.Count > 0)
+            {
+                ZnCommon.MyDataConnection.RunSqlCommon.RunMysql(string.Format("UPDATE YB_CQJSMAIN SET CZ=1 WHERE ID={0}", dt.Rows[0]["ID"] ), "");
+                if (drQuery!=null)
+                {
+                    // The query row is updated too so the grid shows the cancel mark without
+                    // reloading.
+                    drQuery["CZ"] = 1;
+                    drQuery.EndEdit();
+                }
+            }
         }
     }
 }

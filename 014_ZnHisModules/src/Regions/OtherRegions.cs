@@ -1,13 +1,13 @@
 // Regions that MzClass names but whose insurer interface the program does not hold (Chongqing,
-// Sichuan and Anhui Linquan co-ops): their forms show what the shared code gives and settle with
-// no insurer, so the insurer pays nothing and the person's details are typed in by hand.
+// Sichuan and Anhui Linquan co-ops): their outpatient forms show the charges and settle with no
+// insurer, so the insurer pays nothing; nothing can read their insured people.
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using Ipublic.Imz;
 using ZnCommon.MyControl;
+using ZnCommon.ZnClass;
 
 namespace ZnybRegions
 {
@@ -29,34 +29,6 @@ namespace ZnybRegions
             Controls.Add(ok);
             AcceptButton = ok;
             FrmMzClass.DataRefresh(grid, dtCfq, "农合");
-        }
-    }
-
-    /// <summary>
-    /// 参保人信息录入：一行，各列为 fields，确定后返回该行，取消返回 null
-    /// </summary>
-    public class FrmRyxx录入 : Form
-    {
-        public DataRow _dr;
-
-        public FrmRyxx录入(string title, params string[] fields)
-        {
-            Text = title;
-            ClientSize = new Size(800, 130);
-            StartPosition = FormStartPosition.CenterScreen;
-            DataTable dt = new DataTable();
-            foreach (string f in fields) dt.Columns.Add(f);
-            dt.Rows.Add(dt.NewRow());
-            DataGridView grid = new DataGridView { Dock = DockStyle.Fill, DataSource = dt, AllowUserToAddRows = false };
-            Button ok = new Button { Text = "确定", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
-            Controls.Add(grid);
-            Controls.Add(ok);
-            AcceptButton = ok;
-            FormClosing += (s, e) =>
-            {
-                grid.EndEdit();
-                _dr = DialogResult == DialogResult.OK ? dt.Rows[0] : null;
-            };
         }
     }
 }
@@ -82,23 +54,32 @@ namespace ZnybInhAnHuiLinQuan.MyClass
     public class MyClass
     {
         /// <summary>
-        /// 参保人信息，录入取消返回 null
+        /// 参保人信息：未接入临泉新农合接口，返回 null
         /// </summary>
         public static Dictionary<string, string> GetCbryxx()
         {
-            using (ZnybRegions.FrmRyxx录入 frm = new ZnybRegions.FrmRyxx录入("临泉新农合参保人信息", "人员编号", "人员姓名", "出生日期", "性别", "身份证号", "地址", "人员性质名称"))
-            {
-                frm.ShowDialog();
-                return frm._dr == null ? null : frm._dr.Table.Columns.Cast<DataColumn>().ToDictionary(c => c.ColumnName, c => frm._dr[c].ToString().Trim());
-            }
+            ZnGeneral.JbMess("未接入安徽临泉新农合接口，读不到参保人信息！");
+            return null;
         }
     }
 }
 
 namespace ZnybInhSiChuan.ScFrm
 {
-    public class Frm查询参保人信息 : ZnybRegions.FrmRyxx录入
+    /// <summary>
+    /// 查询参保人信息：未接入四川农合接口，_dr 为 null
+    /// </summary>
+    public class Frm查询参保人信息 : Form
     {
-        public Frm查询参保人信息() : base("四川农合参保人信息", "农合个人编码", "姓名", "性别", "出生日期", "身份证", "婚姻状况", "民族", "与户主关系", "地址", "职业", "个人属性") { }
+        public DataRow _dr = null;
+
+        public Frm查询参保人信息()
+        {
+            Text = "四川农合参保人信息";
+            ClientSize = new Size(360, 90);
+            StartPosition = FormStartPosition.CenterScreen;
+            Controls.Add(new Label { Text = "未接入四川农合接口，查不到参保人信息！", Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
+            Controls.Add(new Button { Text = "返回", Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel });
+        }
     }
 }
