@@ -32,6 +32,13 @@ namespace Znyb.Tests
             Assert.IsType<Frm查询参保人信息>(asked);
             items[1].PerformClick();
             Open<Frm药品对码>().Close();
+            // "农合接口下载" builds the co-op's client from the WSDL that nhWebService points at
+            string dll = System.IO.Path.Combine(ZnCommon.ZnClass.ZnReadWriteIniFile.AppPath, "NhWebService.dll");
+            System.IO.File.Delete(dll);
+            using (new Znyb.Stubs.NhWebService(8618))
+                Ui.Run(() => items[2].PerformClick());
+            Assert.Equal("农合接口下载成功！", Ui.Messages.Single());
+            Assert.True(System.IO.File.Exists(dll));
             items[3].PerformClick();
             Open<Frm_PublicHis结算查询>().Close();
             MenuClass.InZy();

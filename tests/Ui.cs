@@ -18,6 +18,8 @@ namespace Znyb.Tests
     public static class Ui
     {
         public static readonly List<string> Messages = new List<string>();
+        /// <summary>Every modal dialog that opened during the last Run, in order.</summary>
+        public static readonly List<Form> Dialogs = new List<Form>();
 
         /// <summary>Runs act; each modal dialog that opens meanwhile gets the next reply (none left: it is closed).</summary>
         public static void Run(Action act, params Action<Form>[] replies)
@@ -25,6 +27,7 @@ namespace Znyb.Tests
             Queue<Action<Form>> queue = new Queue<Action<Form>>(replies);
             HashSet<Form> seen = new HashSet<Form>();
             Messages.Clear();
+            Dialogs.Clear();
             using (Timer timer = new Timer { Interval = 50 })
             {
                 timer.Tick += (s, e) =>
@@ -32,6 +35,7 @@ namespace Znyb.Tests
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                     {
                         if (!f.Modal || !f.Visible || !seen.Add(f)) continue;
+                        Dialogs.Add(f);
                         FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                         if (text != null) Messages.Add((string)text.GetValue(f));
                         (queue.Count > 0 ? queue.Dequeue() : Close)(f);

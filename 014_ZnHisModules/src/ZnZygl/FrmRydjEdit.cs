@@ -1,9 +1,23 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ZnCommon.MyControl;
+using ZnCommon.ZnClass;
 
 namespace ZnZygl.Frm
 {
+    /// <summary>
+    /// 日期框：Text 为 yyyy-MM-dd 的日期，Value 为其日期值
+    /// </summary>
+    public class RqTextBox : MyTextBox
+    {
+        public DateTime Value
+        {
+            get { return Text.GetValueDateTime(); }
+            set { Text = value.ToString("yyyy-MM-dd"); }
+        }
+    }
+
     /// <summary>
     /// 入院登记：医保接口读卡后填写的病人信息
     /// </summary>
@@ -11,7 +25,7 @@ namespace ZnZygl.Frm
     {
         public MyTextBox T医疗证号 = new MyTextBox();
         public MyTextBox T患者姓名 = new MyTextBox();
-        public DateTimePicker T出生日期 = new DateTimePicker { Format = DateTimePickerFormat.Short };
+        public RqTextBox T出生日期 = new RqTextBox();
         public MyTextBox T性别 = new MyTextBox();
         public MyTextBox T年龄 = new MyTextBox();
         public MyTextBox T身份证号 = new MyTextBox();
