@@ -86,10 +86,11 @@ namespace Znyb.Tests
                 Assert.IsType<FrmRydjEdit>(Ui.Dialogs.Single());
                 Assert.Equal(new[] { "读卡", "诊断" }, buttons);
 
-                // no wallet settings here: the payment is refused and nothing is charged
+                // a payment code the payer has not confirmed charges nothing
+                ZnPaymentTests.WriteSettings();
                 Ui.Run(() => tool[3].PerformClick(), Ui.Input("12.5"), Ui.Input("2812345"));
-                Assert.DoesNotContain(Ui.Messages, m => m.StartsWith("支付成功"));
-                Assert.Single(Ui.Messages);
+                File.Delete(ZnPaymentTests.Ini);
+                Assert.Equal("10003：等待用户付款", Ui.Messages.Single());
             }
         }
 

@@ -12,13 +12,14 @@ namespace Znyb.Tests
 {
     public class ZnPaymentTests : IDisposable
     {
-        private static readonly string Ini = Path.Combine(ZnReadWriteIniFile.AppPath, "ZnZf.ini");
+        internal static readonly string Ini = Path.Combine(ZnReadWriteIniFile.AppPath, "ZnZf.ini");
 
-        public ZnPaymentTests()
-        {
-            File.WriteAllLines(Ini, new[] { "ZF_APPID=" + Des("2017000001"), "ZF_PID=" + Des("2088000001"), "WX_MCHID=" + Des("1480000001") });
-        }
+        public ZnPaymentTests() => WriteSettings();
         public void Dispose() => File.Delete(Ini);
+
+        /// <summary>The wallet settings file (the gateway client reads it once, at the first payment).</summary>
+        internal static void WriteSettings() =>
+            File.WriteAllLines(Ini, new[] { "ZF_APPID=" + Des("2017000001"), "ZF_PID=" + Des("2088000001"), "WX_MCHID=" + Des("1480000001") });
 
         /// <summary>DES text as the settings files hold it (key and vector the first 8 bytes of the settings key).</summary>
         private static string Des(string text)
