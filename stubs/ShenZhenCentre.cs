@@ -158,7 +158,7 @@ namespace hi
         public short[] GetGRJBXX(string yljgbm, string ylzh, string mm, string czybm, short[] czyxm, out GRXX grxx)
         {
             string[] ry = Person(ShenZhenCentre.All(), ylzh);
-            grxx = ry == null ? new GRXX() : ShenZhenCentre.To<GRXX>(ry, 2);
+            grxx = ry == null || ry[1] != mm ? new GRXX() : ShenZhenCentre.To<GRXX>(ry, 2);
             return ShenZhenCentre.Reply(yljgbm, () => ry == null ? "无此参保人：" + ylzh : ry[1] != mm ? "密码错误" : null);
         }
 

@@ -203,8 +203,8 @@ namespace Znyb.Stubs
                     ["detailNo"] = Str(mx, "detailed"),
                     ["enableRatio"] = Str(mx, "enableRation"),
                     ["enableMoney"] = Str(mx, "enableMoney"),
-                    ["essentialMedicine"] = "0",
-                    ["chineseMedicine"] = "0",
+                    ["essentialMedicine"] = item == null ? "" : Str(item, "essentialMedicine"),
+                    ["chineseMedicine"] = item == null ? "" : Str(item, "chineseMedicine"),
                     ["success"] = message == "" ? "1" : "0",
                     ["message"] = message
                 });

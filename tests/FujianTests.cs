@@ -16,7 +16,7 @@ namespace Znyb.Tests
     {
         private static readonly string DataFile = Path.Combine(ZnReadWriteIniFile.AppPath, "fjengine.txt");
         private const string User = "user\tusr=00000000\tpwd=000000\tusernm=收费员\takb020=H35001\takb021=泉州医院\taka101=2";
-        private const string Person = "person\taaz500=S001\taac002=350500198001010011\taac003=张三\taac004_mc=男\takc023=在职\takc087=50.00\tbkc001=11\ttcbl=0.7";
+        private const string Person = "person\taaz500=S001\taac002=350500198001010011\taac003=张三\taac004_mc=男\takc023=45\takc087=50.00\tbkc001=11\ttcbl=0.7";
         private const string Card = "card\tcardno=C1\tofficeno=S001";
 
         public FujianTests()

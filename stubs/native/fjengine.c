@@ -170,12 +170,16 @@ static set *inset(session *s, const char *name)
     return NULL;
 }
 
+int begin(int h);
+/* sessions take the 32 places in turn; a new one takes over the oldest's place */
 int init(const char *addr, int port, const char *servletEntry)
 {
+    static int next;
     if (!addr || !addr[0] || port <= 0) return 0;
-    for (int i = 0; i < 32; i++)
-        if (!ss[i].used) { memset(&ss[i], 0, sizeof(session)); ss[i].used = 1; ss[i].in = rnew("in"); ss[i].out = rnew("out"); return i + 1; }
-    return 0;
+    int i = next++ % 32;
+    if (ss[i].used) begin(i + 1);
+    else { memset(&ss[i], 0, sizeof(session)); ss[i].used = 1; ss[i].in = rnew("in"); ss[i].out = rnew("out"); }
+    return i + 1;
 }
 int begin(int h)
 {

@@ -47,6 +47,7 @@ namespace ZnybInhGuiZhou.MyFrm
             DataTable dt = GzXnhClass.getPersonInfo(dict, _strLb);
             if (dt == null)
             {
+                _bsRy.DataSource = null;
                 ZnGeneral.JbMess("没有查到参合人员！");
                 return;
             }

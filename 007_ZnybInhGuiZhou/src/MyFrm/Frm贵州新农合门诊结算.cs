@@ -105,6 +105,7 @@ namespace ZnybInhGuiZhou.MyFrm
             clinicCalculateModel model = GzXnhClass.clinicCalculate(clinicNo, _drCfmxbx["CF_CFH"].ToString(), _strLb);
             if (model == null)
             {
+                GzXnhClass.cancelClinicRegister(clinicNo, "试算失败", _strLb);
                 ZnGeneral.JbMess("门诊补偿试算失败！");
                 return;
             }

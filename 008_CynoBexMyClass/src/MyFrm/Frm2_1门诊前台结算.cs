@@ -65,7 +65,7 @@ namespace CynoBex.MyFrm
             {
                 T身份证号.Text = dict["aac002"].ToString();
                 T姓名.Text = dict["aac003"].ToString();
-                T人员信息.Text = string.Format("性别：{0}　人员类别：{1}　账户余额：{2}", dict["aac004_mc"], dict["akc023"], dict["akc087"]);
+                T人员信息.Text = string.Format("性别：{0}　年龄：{1}　账户余额：{2}", dict["aac004_mc"], dict["akc023"], dict["akc087"]);
             }
         }
 
