@@ -224,6 +224,7 @@ namespace YinHai
                 case "87":
                 case "A19":
                 case "A20":
+                    Person(req, data);
                     break;
                 default:
                     throw new YhException("不支持的交易：" + jybh);

@@ -81,7 +81,7 @@ namespace Znyb.Tests
             form.Show();
             MyC1FlexGrid grid = (MyC1FlexGrid)Ui.Field(form, "myC1FlexGrid1");
             Assert.Equal("NH-A01", ((DataRowView)((BindingSource)grid.DataSource)[0])["YPMC"]);
-            Assert.Equal(8.5m, grid.Hj["xy_se"]);
+            Assert.Equal(8.5m, Ui.Hj(grid, "金额"));
 
             Ui.Run(() => Ui.Press(form, "B查询人员"), f => { Fill(f, "H001"); Ui.Press(f, "B确定"); });
             Assert.Equal("李四", ((TextBox)Ui.Field(form, "Tbrxm")).Text);

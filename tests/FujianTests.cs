@@ -156,7 +156,7 @@ namespace Znyb.Tests
             CodesAndMapping();
             Frm2_1门诊前台结算 form = new Frm2_1门诊前台结算(Prescription("CF1"), Charges());
             form.Show();
-            Assert.Equal(100m, ((ZnCommon.MyControl.MyC1FlexGrid)Ui.Field(form, "myC1FlexGrid1")).Hj["xy_se"]);
+            Assert.Equal(100m, Ui.Hj((Control)Ui.Field(form, "myC1FlexGrid1"), "金额"));
             Ui.Press(form, "B读卡");
             Assert.Equal("350500198001010011", ((TextBox)Ui.Field(form, "T身份证号")).Text);
             ((TextBox)Ui.Field(form, "T诊断编码")).Text = "J00";

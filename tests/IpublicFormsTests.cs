@@ -30,7 +30,7 @@ namespace Znyb.Tests
             Ui.Press(form, "B获取数据");
             BindingSource bs = (BindingSource)Ui.Field(form, "_bsMain");
             Assert.Equal(new[] { "M1", "M2" }, Listed(bs, "ZY_ZYH"));
-            Assert.Equal(15.5m, ((MyC1FlexGrid)Ui.Field(form, "myC1FlexGrid1")).Hj["PRM_YKA065"]);
+            Assert.Equal(15.5m, Ui.Hj((MyC1FlexGrid)Ui.Field(form, "myC1FlexGrid1"), "PRM_YKA065"));
 
             Ui.Run(() => Ui.Press(form, "B取消结算"), Ui.Click("No"));
             Assert.Null(form.Tag);
@@ -61,11 +61,11 @@ namespace Znyb.Tests
             BindingSource bs = (BindingSource)Ui.Field(form, "_bsZyxx");
             Assert.Equal(new[] { "Z2", "Z1" }, Listed(bs, "ZY_ZYH"));
             Assert.Equal("JZ1", Listed(bs, "PRM_AKC190")[1]);
-            Assert.Equal(150m, form.myC1FlexGrid1.Hj["ZY_YYJE"]);
+            Assert.Equal(150m, Ui.Hj(form.myC1FlexGrid1, "已用金额"));
 
             ((TextBox)Ui.Field(form, "T检索")).Text = " ls ";
             Assert.Equal(new[] { "Z2" }, Listed(bs, "ZY_ZYH"));
-            Assert.Equal(50m, form.myC1FlexGrid1.Hj["ZY_YYJE"]);
+            Assert.Equal(50m, Ui.Hj(form.myC1FlexGrid1, "已用金额"));
             Ui.Press(form, "B全部显示");
             Assert.Equal(2, bs.Count);
             Assert.Equal("", ((TextBox)Ui.Field(form, "T检索")).Text);
@@ -143,7 +143,7 @@ namespace Znyb.Tests
             Assert.Empty(Ui.Messages);
             BindingSource bs = (BindingSource)Ui.Field(form, "_bsZyCfq");
             Assert.Equal(new[] { "YB-A01", "ZL-B02" }, Listed(bs, "YPMC"));
-            Assert.Equal(30m, ((MyC1FlexGrid)Ui.Field(form, "myC1FlexGrid1")).Hj["xy_se"]);
+            Assert.Equal(30m, Ui.Hj((MyC1FlexGrid)Ui.Field(form, "myC1FlexGrid1"), "金额"));
             Assert.Contains("床位号:12　科室:内科", ((ToolStripLabel)Ui.Field(form, "T提示")).Text);
 
             Ui.Run(() => form.B未上传费用上传.PerformClick(), Ui.Click("Yes"));
@@ -170,7 +170,7 @@ namespace Znyb.Tests
                 DataTable shown = FrmMzClass.DataRefresh(grid, cfq, "医保");
                 Assert.Equal(new object[] { "YB-A01", "" }, shown.Rows.Cast<DataRow>().Select(r => r["YPMC"]));
                 Assert.True(shown.Columns.Contains("MESS"));
-                Assert.Equal(10m, grid.Hj["xy_se"]);
+                Assert.Equal(10m, Ui.Hj(grid, "金额"));
                 Assert.Equal(10, grid.Columns.Count);
                 Assert.Equal(DBNull.Value, cfq.Rows[0]["YPMC"]);
             }

@@ -37,6 +37,14 @@ namespace Znyb.Tests
             Assert.Equal("NEW", Shown(form).Rows.Cast<DataRow>().Single()["YKA002"]);
             Assert.Equal(2, MySql.GetDataTable("GZ_YBXM").Rows.Count);
 
+            // a loader that brings nothing (declined, or refused by the centre) leaves the rows as they were
+            Frm医保信息下载 none = new Frm医保信息下载("x", "GZ_YBXM", "1=1", (ref DataTable dt, string lb) => { }, "");
+            none.Show();
+            Ui.Run(() => Ui.Press(none, "B下载"));
+            Assert.Empty(Ui.Messages);
+            Assert.Equal(2, Shown(none).Rows.Count);
+            none.Close();
+
             // a loader that saved by itself hands back null: the list is read again
             Frm医保信息下载 again = new Frm医保信息下载("x", "GZ_YBXM", "1=1", (ref DataTable dt, string lb) => { Db.Add("GZ_YBXM", "YKA002", "SELF"); dt = null; }, "");
             LoadMenu.LoadDockForm(again, "药品目录下载");

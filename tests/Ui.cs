@@ -63,6 +63,10 @@ namespace Znyb.Tests
             if (item is ToolStripItem) ((ToolStripItem)item).PerformClick();
             else ((Button)item).PerformClick();
         }
+        /// <summary>The total of the column captioned caption on the grid's total line.</summary>
+        public static decimal Hj(Control grid, string caption) =>
+            decimal.Parse(((Label)Field(grid, "HjLabel")).Text.Split('　').Single(t => t.StartsWith(caption + "：")).Substring(caption.Length + 1));
+
         public static object Field(object o, string name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)

@@ -14,7 +14,7 @@ namespace ZnybInterface.MainFrm
     public delegate void DownLoad(ref DataTable dt, string lb);
 
     /// <summary>
-    /// 医保信息下载：列出 table 中符合 where 的记录；下载后以 loader 取得的记录替换这些记录
+    /// 医保信息下载：列出 table 中符合 where 的记录；下载后以 loader 取得的记录替换这些记录（没取得记录时不动）
     /// </summary>
     public class Frm医保信息下载 : DockContent
     {
@@ -63,7 +63,7 @@ namespace ZnybInterface.MainFrm
         {
             DataTable dt = MySql.GetDataTable("*", _table, "1=2");
             _loader(ref dt, _lb);
-            if (dt != null)
+            if (dt != null && dt.Rows.Count > 0)
             {
                 DataTable dtSave = MySql.GetDataTable("*", _table, "1=2");
                 MyPublic.DtToDt(dt, ref dtSave);

@@ -62,7 +62,6 @@ namespace ZnCommon.MyControl
         {
             IList list = grid.DataSource == null ? new object[0] : (ListBindingHelper.GetList(grid.DataSource, grid.DataMember) as IList ?? new object[0]);
             PropertyDescriptorCollection props = ListBindingHelper.GetListItemProperties(list);
-            grid.HjValues.Clear();
             StringBuilder sb = new StringBuilder("合计");
             foreach (string name in cols)
             {
@@ -73,7 +72,6 @@ namespace ZnCommon.MyControl
                 {
                     sum += ToDecimal(pd.GetValue(item));
                 }
-                grid.HjValues[name] = sum;
                 DataGridViewColumn col = FindColumn(grid, pd.Name);
                 string format = col == null || string.IsNullOrEmpty(col.DefaultCellStyle.Format) ? "F2" : col.DefaultCellStyle.Format;
                 sb.AppendFormat("　{0}：{1}", col == null ? name : col.HeaderText, sum.ToString(format));

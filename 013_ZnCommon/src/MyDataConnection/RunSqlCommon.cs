@@ -78,7 +78,7 @@ namespace ZnCommon.MyDataConnection
             return string.Equals(dc.ColumnName, "ID", StringComparison.OrdinalIgnoreCase);
         }
         /// <summary>
-        /// 将行插入以其表名命名的数据表（空值列不写）；isId 为 true 时把新记录的 ID 写回行
+        /// 将行插入以其表名命名的数据表（空值列不写）；isId 为 true 且行未给 ID 时把新记录的 ID 写回行
         /// </summary>
         public static void RunDataAdd(DataRow dr, bool isId = false)
         {
@@ -91,7 +91,7 @@ namespace ZnCommon.MyDataConnection
             {
                 object id = cmd.ExecuteScalar();
                 DataColumn dcId = dr.Table.Columns.Cast<DataColumn>().FirstOrDefault(IsId);
-                if (isId && dcId != null) dr[dcId] = id;
+                if (isId && dcId != null && dr[dcId] == DBNull.Value) dr[dcId] = id;
             }
         }
         /// <summary>
