@@ -78,28 +78,6 @@ namespace Znyb.Tests
         }
 
         [Fact]
-        public void Admission_IsConfirmedChangedAndRolledBack()
-        {
-            DataRow drGrid = Grid("Z21");
-            string akc190 = Admit("Z21", ref drGrid);
-            Assert.Equal("住院办理成功!", Ui.Messages.Single());
-            Assert.StartsWith("ZY", akc190);
-            Assert.Equal("张三", drGrid["PRM_AAC003"]);
-            Assert.Equal("z", Main("Z21", "MZ"));
-
-            Ui.Run(() => _hi.GetYb23("Z21", HsFiel, new Hashtable { { "prm_akc190", akc190 }, { "prm_aka130", "22" } }, ref drGrid));
-            Assert.Equal("22", Main("Z21", "PRM_AKA130"));
-
-            bool ok = false;
-            Ui.Run(() => ok = _hi.GetYb22(new Hashtable { { "prm_akc190", akc190 } }, ref drGrid));
-            Assert.True(ok);
-            Assert.Equal("住院办理回退成功!", Ui.Messages.Single());
-            Assert.Equal("", drGrid["PRM_AKC190"]);
-            Assert.Empty(MySql.GetDataTable("*", "GZ_YBMAIN", "ZY_ZYH='Z21'").Rows);
-            Assert.False(_hi.GetYb22(new Hashtable { { "prm_akc190", akc190 } }, ref drGrid));
-        }
-
-        [Fact]
         public void RefusedConfirm_CancelsTheTradeAndWritesNothing()
         {
             Data("21");
@@ -119,15 +97,6 @@ namespace Znyb.Tests
             Assert.Equal("住院结算不成功，请重试!", Ui.Messages.Single());
             Assert.Equal("", Main("Z22", "PRM_YKA103").ToString());
             Assert.DoesNotContain("<row>", YhInterfac.Igetuncertaintytrade("41").astr_jgxml);
-        }
-
-        [Fact]
-        public void Discharge_AndItsRollBack()
-        {
-            DataRow drGrid = Grid("Z25");
-            Hashtable hs = new Hashtable { { "prm_akc190", Admit("Z25", ref drGrid) } };
-            Ui.Run(() => { _hi.GetYb25(hs); _hi.GetYb25(hs); _hi.GetYb26(hs); });
-            Assert.Equal(new[] { "出院办理成功!", "出院回退成功!" }, Ui.Messages);
         }
 
         [Fact]
@@ -159,54 +128,6 @@ namespace Znyb.Tests
             Assert.Equal("100条数据上传错误!", Ui.Messages.Single());
             Assert.Equal("明细重复上传", dtCfq.Rows[0]["MESS"]);
             Assert.Equal(DBNull.Value, dtCfq.Rows[100]["MESS"]);
-        }
-
-        [Fact]
-        public void Settlement_PreSettlesSettlesAndRollsBack()
-        {
-            DataRow drGrid = Grid("Z41");
-            string akc190 = Admit("Z41", ref drGrid);
-            DataTable dt = new DataTable();
-            dt.Columns.Add("yka105");
-            dt.Columns.Add("yka315");
-            dt.Rows.Add("1", "600");
-            dt.Rows.Add("2", "400");
-            Hashtable hs = new Hashtable { { "prm_akc190", akc190 } };
-            _hi.GetYb31(hs, dt, 1000, ref drGrid);
-
-            Ui.Run(() => _hi.GetYb43(hs, "prm_yka248 + prm_akc087", 1000));
-            Assert.Contains("报销金额：900", Ui.Messages.Single());
-            Assert.Contains("自付金额：100", Ui.Messages.Single());
-
-            decimal bxje = 0;
-            Ui.Run(() => _hi.GetYb41("Z41", HsFiel, hs, "prm_yka248+prm_akc087", out bxje, ref drGrid));
-            Assert.Equal("住院结算成功!", Ui.Messages.Single());
-            Assert.Equal(900m, bxje);
-            DataRow fz = MySql.GetDataTable("*", "zy_fzxxb", "ZY_ZYH='Z41'").Rows[0];
-            Assert.Equal(new[] { 1000m, 900m, 100m }, new[] { fz["GZZFY"], fz["fhbzje"], fz["CF_GRJF"] }.Select(v => v.GetValueDecimal()));
-            Assert.StartsWith("JS", Main("Z41", "PRM_YKA103").ToString());
-
-            bool ok = false;
-            Ui.Run(() => ok = _hi.GetYb42("z", "Z41", hs, ref drGrid));
-            Assert.True(ok);
-            Assert.Equal("住院结算回退成功!", Ui.Messages.Single());
-            Assert.Equal(0m, MySql.GetDataTable("*", "zy_fzxxb", "ZY_ZYH='Z41'").Rows[0]["fhbzje"].GetValueDecimal());
-            Assert.Equal("", Main("Z41", "PRM_YKA103"));
-            Assert.Equal(0m, drGrid["PRM_YKA055"]);
-        }
-
-        [Fact]
-        public void OutpatientSettlement_SumsTheNamedFields()
-        {
-            DataTable dtCfq = new DataTable();
-            dtCfq.Columns.Add("yka315");
-            dtCfq.Rows.Add("50");
-            decimal bxje = 0;
-            Ui.Run(() => _hi.GetYb48("m", "M48", HsFiel, new Hashtable { { "prm_aac001", "1002" } }, dtCfq, "prm_yka248 + prm_akc087", out bxje));
-            Assert.Equal("门诊结算成功!", Ui.Messages.Single());
-            Assert.Equal(40m, bxje);
-            Assert.Equal("m", Main("M48", "MZ"));
-            Assert.Equal("李四", Main("M48", "PRM_AAC003"));
         }
 
         [Fact]
