@@ -89,6 +89,20 @@ namespace Znyb.Tests
         }
 
         [Fact]
+        public void CatalogueDownload_WritesThePagesThroughTheDataLayer()
+        {
+            File.AppendAllText(Path.Combine(ZnReadWriteIniFile.AppPath, "YinHai.ini"),
+                "[91]\nyka002\tyka003\tyae036\nX1\t阿莫西林\t1\nX2\t青霉素\t1\nX3\t感冒灵\t2\nX4\t针灸\t3\n");
+            Item("医保三大目录下载").PerformClick();
+            Frm医保信息下载 form = Opened<Frm医保信息下载>();
+            Ui.Run(() => Ui.Press(form, "B下载"), Ui.Click("Yes"));
+            Assert.Equal("下载完成(1): 4 条,单击确定继续下载!", Ui.Messages[1]);
+            Assert.Equal(new[] { "X1:阿莫西林:1", "X2:青霉素:1", "X3:感冒灵:2", "X4:针灸:3" },
+                Shown(form).Rows.Cast<DataRow>().Select(r => r["YKA002"] + ":" + r["YKA003"] + ":" + r["YAE036"]));
+            form.Close();
+        }
+
+        [Fact]
         public void SettlementQuery_ShowsWhatTheCentreWrites()
         {
             Item("医保对账结算信息查询").PerformClick();

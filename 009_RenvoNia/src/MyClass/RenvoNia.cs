@@ -364,7 +364,7 @@ namespace RenvoNia.MyClass
             // requests, the last of them empty.
             do
             {
-                // The same table is reused for every page. Clearing it here keeps each bulk copy
+                // The same table is reused for every page. Clearing it here keeps each page
                 // from inserting earlier pages a second time.
                 dt.Rows.Clear();
                 System.Collections.Hashtable hs = new System.Collections.Hashtable()
@@ -374,16 +374,15 @@ namespace RenvoNia.MyClass
                                                         };
                 _hisInterfac.GetYb91(hs, Items, null, ref dt, "91");
                 dt.TableName = "GZ_YBXM";
-                // Each page is written in its own internal transaction. If a later page fails, the
-                // earlier pages stay committed and the table is left partly filled.
-                System.Data.SqlClient.SqlBulkCopy sqlBC = new System.Data.SqlClient.SqlBulkCopy(ZnCommon.MyDataConnection.RunSqlCommon.GetConstring(), System.Data.SqlClient.SqlBulkCopyOptions.UseInternalTransaction);
-                sqlBC.DestinationTableName = "GZ_YBXM";
-                sqlBC.WriteToServer(dt);
+                // Each row is written on its own. If a later page fails, the earlier pages stay
+                // and the table is left partly filled.
+                foreach (System.Data.DataRow dr in dt.Rows)
+                    ZnCommon.MyDataConnection.RunSqlCommon.RunDataAdd(dr);
 
                 i++;
                 // The prompt waits for the user after each page, so a long download needs one
                 // click for every 5000 rows.
-                ZnCommon.ZnClass.ZnGeneral.JbMess(string.Format("下载完成({1}): {0} 条,单击确定继续下载!", i * 5000 + dt.Rows.Count, i), 3);
+                ZnCommon.ZnClass.ZnGeneral.JbMess(string.Format("下载完成({1}): {0} 条,单击确定继续下载!", (i - 1) * 5000 + dt.Rows.Count, i), 3);
             } while (dt.Rows.Count == 5000);
             ZnCommon.ZnClass.ZnGeneral.JbMess("所有数据下载更新成功!");
             // Because dt is passed by ref, this also sets the caller's variable to null. Callers
