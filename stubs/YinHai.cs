@@ -6,8 +6,9 @@
 //   tcbl=<share of the fees the fund pays, e.g. 0.8>
 //   refuse=<transaction codes whose confirmation the centre refuses, e.g. 21,41>
 //   [hospital]  key=value lines: the hospital's record (04, 05)
-//   [person]    key=value lines: one person on record (prm_aac001, prm_aac003, ... prm_yka065 =
-//               account balance); one section per person
+//   [person]    key=value lines: one person on record, one section per person, under the names
+//               of the region's centre: prm_aac001, prm_aac003, ... prm_yka065 (account balance)
+//               for Guizhou; plain aac001, aac003, ... yka065 for YinHai, Panzhihua and Guigang
 //   [57] [61] [91] ...  a header line of field names, then tab-separated rows: the rows of that
 //               transaction's reply (57, 74) or of the file it downloads (91, 61, 46, 82, Q23A,
 //               Q99A, Q99B, to prm_outputfile; prm_aaalsh pages by 5000).

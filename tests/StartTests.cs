@@ -199,6 +199,31 @@ namespace Znyb.Tests
         }
 
         [Fact]
+        public void YinHaiRegion_ReadsAndSettlesThePersonUnderItsCentresNames()
+        {
+            File.WriteAllText(Path.Combine(ZnReadWriteIniFile.AppPath, "YinHai.ini"), "card=1001\ntcbl=0.8\n[person]\naac001=1001\naac003=张三\naac004=1\naac006=1980-01-01\naac002=520101198001010011\naab003=钢厂\naac084=0\nyka065=10\n");
+            Db.Add("GZ_YBDMB", "AAA100", "AKA130", "AAA102", "11", "AAA103", "普通门诊");
+            FrmRydjEdit frm = Query("ybnhType", "医保", "ybInterface", "ybYinHai");
+            Assert.Equal(new[] { "1001", "张三", "在职" }, new[] { frm.T医疗证号.Text, frm.T患者姓名.Text, frm.T人员属性.Text });
+
+            Db.Add("CF_CFMXBX", "CF_CFH", "C1", "CF_XM", "张三", "CF_CFRQ", DateTime.Now);
+            DataTable dtCfq = new ZnCfgl.Cls.Cfgl().GetCfqNew();
+            foreach (decimal se in new[] { 10m, 20m, 30m }) dtCfq.Rows.Add(null, "西药", null, "A01", "阿莫西林", null, null, "盒", 1m, null, null, se, se);
+            decimal dYbjsje = 0;
+            string person = null;
+            Ui.Run(() => MzClass.Mzsf(MySql.GetDataTable("CF_CFMXBX").Rows[0], dtCfq, ref dYbjsje, null), f => f.BeginInvoke((Action)(() =>
+            {
+                Ui.Press(f, "B读卡");
+                person = ((Label)Ui.Field(f, "T人员信息")).Text;
+                Ui.Press(f, "B结算");
+            })));
+            Assert.Equal("个人编号：1001　姓名：张三", person);
+            Assert.Equal("门诊结算成功!", Ui.Messages.Single());
+            Assert.Equal(58m, dYbjsje);
+            Assert.StartsWith("JS", MySql.GetDataTable("GZ_YBMAIN").Rows.Cast<DataRow>().Single()["PRM_YKA103"].ToString());
+        }
+
+        [Fact]
         public void Dicd_PicksFromTheRegionsIcdTable()
         {
             Db.Add("YH_ICD10", "AKA120", "A01", "AKA121", "伤寒", "AKA020", "SH");

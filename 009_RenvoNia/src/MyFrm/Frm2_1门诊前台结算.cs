@@ -54,7 +54,15 @@ namespace RenvoNia.MyFrm
             DataRow dr = MyClass.MyClass.GzGetYb03();
             if (dr == null) return;
             _drRy = dr;
-            T人员信息.Text = string.Format("个人编号：{0}　姓名：{1}", dr["prm_aac001"], dr["prm_aac003"]);
+            T人员信息.Text = string.Format("个人编号：{0}　姓名：{1}", Ry("aac001"), Ry("aac003"));
+        }
+
+        /// <summary>
+        /// 人员信息字段：贵州中心以 prm_ 开头命名，银海、攀枝花、贵港中心不带前缀
+        /// </summary>
+        private object Ry(string field)
+        {
+            return _drRy.Table.Columns.Contains("prm_" + field) ? _drRy["prm_" + field] : _drRy[field];
         }
 
         private void B结算_Click(object sender, EventArgs e)
@@ -77,7 +85,7 @@ namespace RenvoNia.MyFrm
             string cfh = _drCfmxbx["CF_CFH"].ToString();
             Hashtable hs = new Hashtable
             {
-                { "prm_aac001", _drRy["prm_aac001"] },
+                { "prm_aac001", Ry("aac001") },
                 { "prm_aka130", C支付类别.Text.Split('.')[0] },
                 { "prm_yab003", _hisInterfac._yab003 },
                 { "prm_hisbh", _hisInterfac._hisbh },
