@@ -94,6 +94,9 @@ namespace C1.Win.C1FlexGrid
         private BorderStyleEnum _borderStyle = BorderStyleEnum.Fixed3D;
         private SelectionModeEnum _selectionMode = SelectionModeEnum.Default;
         private IBindingList _list;
+        private DataGridViewColumn _filled;
+        private DataGridViewAutoSizeColumnMode _filledMode;
+        private int _filledWidth;
 
         public C1FlexGrid()
         {
@@ -185,16 +188,23 @@ namespace C1.Win.C1FlexGrid
                 : DataGridViewClipboardCopyMode.Disable;
         }
 
+        /// <summary>Only the last column fills; the one that filled before gets back its own mode and width.</summary>
         private void ApplyExtendLastCol()
         {
             DataGridViewColumn last = null;
             foreach (DataGridViewColumn c in Columns)
-                if (c.Visible && (last == null || c.DisplayIndex > last.DisplayIndex)) last = c;
-            foreach (DataGridViewColumn c in Columns)
+                if (_extendLastCol && c.Visible && (last == null || c.DisplayIndex > last.DisplayIndex)) last = c;
+            if (last == _filled) return;
+            if (_filled != null && _filled.DataGridView == this)
             {
-                if (c == last && _extendLastCol) c.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-                else if (c.AutoSizeMode == DataGridViewAutoSizeColumnMode.Fill) c.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
+                _filled.AutoSizeMode = _filledMode;
+                _filled.Width = _filledWidth;
             }
+            _filled = last;
+            if (last == null) return;
+            _filledMode = last.AutoSizeMode;
+            _filledWidth = last.Width;
+            last.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
         }
 
         protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
