@@ -185,9 +185,11 @@ namespace Znyb.Tests
             Item("门诊医保对账管理").PerformClick();
             Frm下载门诊结算信息 form = Opened<Frm下载门诊结算信息>();
             BindingSource bs = (BindingSource)Ui.Field(form, "_bsMain");
-            Assert.Equal(1, bs.Count);
+            DataGridView gridZx = (DataGridView)Ui.Field(form, "_gridZx");
+            DataGridView grid = Ui.All(form).OfType<DataGridView>().First(g => g != gridZx);
+            Assert.Equal("C1", grid.Rows.Cast<DataGridViewRow>().Single().Cells["JYLSH"].FormattedValue);
             Ui.Run(() => Ui.Press(form, "B下载"));
-            DataTable zx = (DataTable)((DataGridView)Ui.Field(form, "_gridZx")).DataSource;
+            DataTable zx = (DataTable)gridZx.DataSource;
             Assert.Equal(new[] { "C1", "C1", "张三", "31", "11", "20" }, new[] { 0, 1, 3, 4, 5, 6 }.Select(i => zx.Rows.Cast<DataRow>().Single()[i]));
             Ui.Run(() => Ui.Press(form, "B上传"));
             Assert.Equal("对账成功!", Ui.Messages.Single());

@@ -100,7 +100,7 @@ namespace CynoBex.MyFrm
             // 
             this.T身份证号.Location = new System.Drawing.Point(315, 12);
             this.T身份证号.Name = "T身份证号";
-            this.T身份证号.Size = new System.Drawing.Size(190, 23);
+            this.T身份证号.Size = new System.Drawing.Size(170, 23);
             // 
             // label3
             // 
@@ -141,7 +141,7 @@ namespace CynoBex.MyFrm
             // 
             this.C病种.Location = new System.Drawing.Point(315, 44);
             this.C病种.Name = "C病种";
-            this.C病种.Size = new System.Drawing.Size(190, 23);
+            this.C病种.Size = new System.Drawing.Size(170, 23);
             this.C病种.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             // 
             // label6
@@ -181,7 +181,7 @@ namespace CynoBex.MyFrm
             // 
             this.T诊断名称.Location = new System.Drawing.Point(315, 76);
             this.T诊断名称.Name = "T诊断名称";
-            this.T诊断名称.Size = new System.Drawing.Size(190, 23);
+            this.T诊断名称.Size = new System.Drawing.Size(170, 23);
             // 
             // label9
             // 

@@ -31,6 +31,7 @@ namespace ZnybIybShenZhen.MyFrm
             Text = "门诊医保对账管理";
             Width = 1000;
             Height = 600;
+            DataRefresh();
             SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
             split.Panel1.Controls.Add(new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, DataSource = _bsMain });
             split.Panel2.Controls.Add(_gridZx);
@@ -44,7 +45,6 @@ namespace ZnybIybShenZhen.MyFrm
             B上传.Click += B上传_Click;
             B退费.Click += B退费_Click;
             B返回.Click += (s, e) => Close();
-            Load += (s, e) => DataRefresh();
         }
 
         private void DataRefresh()

@@ -24,7 +24,7 @@ namespace ZnybIybShenZhen.MyFrm
         public Frm查询参保人信息()
         {
             Text = "查询参保人信息";
-            Width = 600;
+            Width = 720;
             Height = 320;
             StartPosition = FormStartPosition.CenterScreen;
             FlowLayoutPanel top = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
