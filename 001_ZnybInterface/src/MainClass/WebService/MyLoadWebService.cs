@@ -28,6 +28,7 @@ namespace ZnybInterface.MainClass.WebService
             WebClient wc = new WebClient();
             Stream stream = wc.OpenRead(strUrl);
             ServiceDescription sd = ServiceDescription.Read(stream);
+            stream.Close();
             ServiceDescriptionImporter importer = new ServiceDescriptionImporter();
             // Only the SOAP binding is imported, and client proxy classes are generated.
             importer.ProtocolName = "Soap";
