@@ -45,25 +45,46 @@ namespace Znyb.Tests
             Open<Frm_public住院医保结算管理系统>().Close();
         }
 
-        private static void Fill(Form f, string hbh)
+        /// <summary>The co-op stand-in on the address of ZnIgdjm.ini with H001 on record, and its client built as 农合接口下载 builds it.</summary>
+        internal static Znyb.Stubs.NhWebService Service()
         {
-            string[] values = { hbh, "李四", "男", "40", "北流市民安镇", "已参合" };
-            MyTextBox[] boxes = Ui.All(f).OfType<MyTextBox>().ToArray();
-            for (int i = 0; i < boxes.Length; i++) boxes[i].Text = values[i];
+            System.IO.File.WriteAllText(System.IO.Path.Combine(ZnCommon.ZnClass.ZnReadWriteIniFile.AppPath, "nhWebService.txt"),
+                "hbh\tbrxm\txb\tbrnl\tdzbm\tcbzt\nH001\t李四\t男\t40\t北流市民安镇\t已参合\n", System.Text.Encoding.UTF8);
+            Znyb.Stubs.NhWebService ws = new Znyb.Stubs.NhWebService(8618);
+            Ui.Run(ZnybInterface.MainClass.InterfaceType.DownWebService);
+            return ws;
+        }
+
+        /// <summary>Types the certificate number into the person query and presses 确定.</summary>
+        internal static void Ask(Form f, string hbh)
+        {
+            ((TextBox)Ui.Field(f, "Thbh")).Text = hbh;
+            Ui.Press(f, "B确定");
         }
 
         [Fact]
-        public void PersonQuery_HandsBackTheEnteredCertificateOrNothing()
+        public void PersonQuery_ShowsThePersonTheCoopServiceKnowsAndHandsItOnAtTheNextConfirm()
         {
+            System.IO.File.Delete(System.IO.Path.Combine(ZnCommon.ZnClass.ZnReadWriteIniFile.AppPath, "NhWebService.dll"));
             Frm查询参保人信息 form = new Frm查询参保人信息();
             form.Show();
-            Fill(form, " ");
-            Ui.Run(() => Ui.Press(form, "B确定"));
-            Assert.Equal("请输入合作医疗证号！", Ui.Messages.Single());
-            Assert.Null(form._dict);
-
-            Fill(form, " H001 ");
-            Ui.Press(form, "B确定");
+            Ui.Run(() => Ask(form, "H001"));
+            Assert.Equal("请先进行农合接口下载！", Ui.Messages.Single());
+            using (Service())
+            {
+                Ui.Run(() => Ask(form, " H001 "));
+                Assert.Empty(Ui.Messages);
+                Assert.Equal(new[] { "H001", "李四", "男", "40", "北流市民安镇", "已参合" }, Ui.All(form).OfType<MyTextBox>().Select(t => t.Text));
+                foreach (string[] r in new[] { new[] { " ", "请输入合作医疗证号！" }, new[] { "H002", "没有合作医疗证号为 H002 的参合人员！" } })
+                {
+                    Ui.Run(() => { Ask(form, r[0]); Ui.Press(form, "B确定"); });
+                    Assert.Equal(new[] { r[1], r[1] }, Ui.Messages);
+                    Assert.Null(form._dict);
+                }
+                Assert.Equal("", ((TextBox)Ui.Field(form, "Tbrxm")).Text);
+                Ask(form, "H001");
+                Ask(form, "H001");
+            }
             Assert.Equal(DialogResult.OK, form.DialogResult);
             Assert.Equal(new Dictionary<string, string> { { "hbh", "H001" }, { "brxm", "李四" }, { "xb", "男" }, { "brnl", "40" }, { "dzbm", "北流市民安镇" }, { "cbzt", "已参合" } }, form._dict);
             form.Close();
@@ -83,7 +104,8 @@ namespace Znyb.Tests
             Assert.Equal("NH-A01", ((DataRowView)((BindingSource)grid.DataSource)[0])["YPMC"]);
             Assert.Equal(8.5m, Ui.Hj(grid, "金额"));
 
-            Ui.Run(() => Ui.Press(form, "B查询人员"), f => { Fill(f, "H001"); Ui.Press(f, "B确定"); });
+            using (Service())
+                Ui.Run(() => Ui.Press(form, "B查询人员"), f => { Ask(f, "H001"); Ask(f, "H001"); });
             Assert.Equal("李四", ((TextBox)Ui.Field(form, "Tbrxm")).Text);
             Ui.Run(() => Ui.Press(form, "B查询人员"));
             Assert.Equal("", ((TextBox)Ui.Field(form, "Tbrxm")).Text);

@@ -173,14 +173,9 @@ namespace Znyb.Tests
                     Ui.Press(f, "B确定");
                 });
             Assert.Equal(new[] { "M01", "F01", "王小明", "黔合" }, new[] { frm.T医疗证号.Text, frm.myTextBox1.Text, frm.T患者姓名.Text, frm.T付款方式.Text });
-            frm = Query(new[] { "nhInterface", "nhWelroFen" }, f =>
-            {
-                MyTextBox[] boxes = Ui.All(f).OfType<MyTextBox>().ToArray();
-                boxes[0].Text = "H001";
-                boxes[1].Text = "李四";
-                Ui.Press(f, "B确定");
-            });
-            Assert.Equal(new[] { "H001", "李四", "农合" }, new[] { frm.T医疗证号.Text, frm.T患者姓名.Text, frm.T付款方式.Text });
+            using (BeiliuTests.Service())
+                frm = Query(new[] { "nhInterface", "nhWelroFen" }, f => { BeiliuTests.Ask(f, "H001"); BeiliuTests.Ask(f, "H001"); });
+            Assert.Equal(new[] { "H001", "李四", "男", "40", "北流市民安镇", "已参合", "农合" }, new[] { frm.T医疗证号.Text, frm.T患者姓名.Text, frm.T性别.Text, frm.T年龄.Text, frm.T家庭住址.Text, frm.T人员属性.Text, frm.T付款方式.Text });
 
             // no interface held: nothing read, the old number is cleared
             foreach (string[] ini in new[] { new[] { "ybnhType", "医保", "ybInterface", "ybHeBeiHengShui" }, new[] { "ybnhType", "农合", "nhInterface", "nhAnHuiLinQuan" } })

@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using ZnCommon.MyControl;
 using ZnCommon.ZnClass;
+using ZnybInhWelroFen.MyClass;
+using ZnybInterface.MainClass.WebService;
 
 namespace ZnybInhWelroFen.MyFrm
 {
     /// <summary>
-    /// 参合人员信息：农合接口没有人员查询，按合作医疗证录入
+    /// 参合人员信息：按合作医疗证号向农合接口（农合接口下载生成的 NhWebService.dll）查询并显示，再次确定后交回
     /// </summary>
     public partial class Frm查询参保人信息 : Form
     {
@@ -15,6 +19,10 @@ namespace ZnybInhWelroFen.MyFrm
         /// 确定后的人员信息，键为各文本框名去掉首字母（hbh、brxm、xb、brnl、dzbm、cbzt）；未确定为 null
         /// </summary>
         public Dictionary<string, string> _dict;
+        /// <summary>
+        /// 框中所显示人员的合作医疗证号；未查到为 null
+        /// </summary>
+        private string _hbh;
 
         public Frm查询参保人信息()
         {
@@ -35,6 +43,23 @@ namespace ZnybInhWelroFen.MyFrm
             if (dict["hbh"] == "")
             {
                 ZnGeneral.JbMess("请输入合作医疗证号！");
+                return;
+            }
+            if (dict["hbh"] != _hbh)
+            {
+                string dll = Path.Combine(ZnReadWriteIniFile.AppPath, "NhWebService.dll");
+                if (!File.Exists(dll))
+                {
+                    ZnGeneral.JbMess("请先进行农合接口下载！");
+                    return;
+                }
+                // 接口返回两行：列名|列名… 和 值|值…；查无此人为空
+                string[] lines = ((string)MyLoadWebService.Run(dll, "NhWebService", "GetPerson", new object[] { dict["hbh"] })).Split('\n');
+                _hbh = lines.Length < 2 ? null : dict["hbh"];
+                if (_hbh == null)
+                    ZnGeneral.JbMess("没有合作医疗证号为 " + dict["hbh"] + " 的参合人员！");
+                PublicClass.SetGroupBoxValue(groupBox1, _hbh == null ? new Dictionary<string, string> { { "hbh", dict["hbh"] } }
+                    : lines[0].Split('|').Zip(lines[1].Split('|'), (k, v) => new[] { k, v }).ToDictionary(x => x[0], x => x[1]));
                 return;
             }
             _dict = dict;
