@@ -92,11 +92,21 @@ namespace Znyb.Tests
             decimal bxje = -1;
             DataRow drOut = null;
             Ui.Run(() => drOut = _hi.GetYb41("Z22", HsFiel, new Hashtable { { "prm_akc190", akc190 } }, "prm_yka248", out bxje, ref drGrid));
-            Assert.NotNull(drOut);
+            Assert.Null(drOut);
             Assert.Equal(0, bxje);
             Assert.Equal("住院结算不成功，请重试!", Ui.Messages.Single());
             Assert.Equal("", Main("Z22", "PRM_YKA103").ToString());
             Assert.DoesNotContain("<row>", YhInterfac.Igetuncertaintytrade("41").astr_jgxml);
+
+            Data("48");
+            DataTable dtCfq = new DataTable();
+            dtCfq.Columns.Add("yka315");
+            dtCfq.Rows.Add("50");
+            drOut = new DataTable().NewRow();
+            Ui.Run(() => drOut = _hi.GetYb48("m", "CF22", HsFiel, new Hashtable { { "prm_aac001", "1001" } }, dtCfq, "prm_yka248", out bxje));
+            Assert.Null(drOut);
+            Assert.Equal("补偿结算不成功，请重试!", Ui.Messages.Single());
+            Assert.DoesNotContain("<row>", YhInterfac.Igetuncertaintytrade("48").astr_jgxml);
         }
 
         [Fact]

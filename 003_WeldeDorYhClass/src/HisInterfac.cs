@@ -955,8 +955,8 @@ namespace WeldeDor.YhClass
                 YhScall scallModel = new YhScall(jybh, doc.OuterXml);
                 if (YhInterfac.Icall(ref scallModel))
                 {
-                    // The reply row is parsed before confirmation. If confirmation fails, this row
-                    // is still returned with dBxje left at 0.
+                    // The reply row is parsed before confirmation. If confirmation fails, the trade
+                    // is cancelled and null is returned with dBxje left at 0.
                     drOut = _xmlclass.GetXmlToDr(scallModel.astr_jysc_xml, "output");
                     if (drOut != null)
                     {
@@ -972,6 +972,7 @@ namespace WeldeDor.YhClass
                         }
                         YhInterfac.Icancel(scallModel.astr_jylsh);
                         "住院结算不成功，请重试!".JbMess();
+                        drOut = null;
                     }
                 }
             }
@@ -1072,8 +1073,8 @@ namespace WeldeDor.YhClass
                     drOut = _xmlclass.GetXmlToDr(scallModel.astr_jysc_xml, "output");
                     if (drOut != null)
                     {
-                        // As in settlement, the parsed row is returned whether or not confirmation
-                        // succeeds. dBxje stays 0 on failure.
+                        // As in settlement, a failed confirmation cancels the trade and returns null.
+                        // dBxje stays 0 on failure.
                         if (YhInterfac.Iconfirm(scallModel.astr_jylsh, scallModel.astr_jyyzm))
                         {
                             JsBxje(ybName, out dBxje, drOut);
@@ -1087,6 +1088,7 @@ namespace WeldeDor.YhClass
                         {
                             YhInterfac.Icancel(scallModel.astr_jylsh);
                             "补偿结算不成功，请重试!".JbMess();
+                            drOut = null;
                         }
                     }
                 }
