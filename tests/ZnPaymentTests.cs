@@ -17,7 +17,7 @@ namespace Znyb.Tests
         public ZnPaymentTests() => WriteSettings();
         public void Dispose() => File.Delete(Ini);
 
-        /// <summary>The wallet settings file (the gateway client reads it once, at the first payment).</summary>
+        /// <summary>The wallet settings file (the gateway client reads it at each payment).</summary>
         internal static void WriteSettings() =>
             File.WriteAllLines(Ini, new[] { "ZF_APPID=" + Des("2017000001"), "ZF_PID=" + Des("2088000001"), "WX_MCHID=" + Des("1480000001") });
 

@@ -17,15 +17,14 @@ namespace ZnPayment.Weixin.lib
         {
             get
             {
-                // Only true is cached. While false, every get reads the file again, so setting
-                // false lasts only until the next get.
-                if (!isok)
+                // The file is read on the first get only, so a value set in code stands.
+                if (isok == null)
                 {
                     // The comparison is exact and case-sensitive. "true" or "True" in the file
                     // reads as false.
                     isok = ZnReadWriteIniFile.IniReadN(_strFileIni, "ISOK", ZnDecryptDesEncryptDes._newPass) == "TRUE";
                 }
-                return isok;
+                return isok.Value;
             }
             set { isok = value; }
         }
@@ -37,7 +36,7 @@ namespace ZnPayment.Weixin.lib
         /// <summary>
         /// 公众号微信支付
         /// </summary>
-        private static bool isok;
+        private static bool? isok;
 
         /// <summary>
         /// 开发者账号扫码支付

@@ -58,8 +58,7 @@ namespace ZnPayment.Zhifubao.lib
         /// </summary>
         static string appId;
         /// <summary>
-        /// ZfbPayApi reads this once, when its static client is built, so values set later do not
-        /// reach that client.
+        /// ZfbPayApi reads this each time it builds its client, so a value set later reaches it.
         /// </summary>
         public static string _appId
         {

@@ -5,6 +5,7 @@ using Com.Alipay.Domain;
 using ZnCommon.ZnClass;
 using ZnPayment.Weixin.lib;
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace ZnPayment.Zhifubao.lib
@@ -19,7 +20,7 @@ namespace ZnPayment.Zhifubao.lib
         /// 当面付2.0，静态扫码条码付款API
         /// 
         /// </summary>
-        private static readonly IAlipayTradeService serviceClient = F2FBiz.CreateClientInstance(
+        private static IAlipayTradeService serviceClient => F2FBiz.CreateClientInstance(
             ConfigZfb.serverUrl, 
             ConfigZfb._appId,
             ConfigZfb.merchant_private_key,
@@ -147,12 +148,10 @@ namespace ZnPayment.Zhifubao.lib
             // "bar_code" marks a charge against a code scanned from the customer's phone.
             builder.scene = "bar_code";
             builder.auth_code = auth_code;
-            // decimal.ToString follows the current culture, so the decimal separator depends on
-            // the machine's regional settings.
-            builder.total_amount = total_amount.ToString();
+            builder.total_amount = total_amount.ToString("0.00", CultureInfo.InvariantCulture);
             // The whole amount is discountable and nothing is excluded, so the two parts add up to
             // total_amount.
-            builder.discountable_amount = total_amount.ToString();
+            builder.discountable_amount = builder.total_amount;
             builder.undiscountable_amount = "0";
             builder.operator_id = "test";
             builder.subject = subject;
@@ -208,7 +207,7 @@ namespace ZnPayment.Zhifubao.lib
             AlipayTradePrecreateContentBuilder builder = new AlipayTradePrecreateContentBuilder();
 
             builder.out_trade_no = out_trade_no;
-            builder.total_amount = total_amount.ToString();
+            builder.total_amount = total_amount.ToString("0.00", CultureInfo.InvariantCulture);
             builder.undiscountable_amount = "0";
             builder.operator_id = "test";
             builder.subject = subject;
