@@ -1189,8 +1189,7 @@ namespace CynoBex.MyClass
                     drnew["是否医保"] = dr["bka001"];//是否医保
                     drnew["项目比例"] = dr["bka010"];//项目比例
                     drnew["医保限价"] = dr["bke171"];//医保限价
-                    // The doctor column shows bkc006 from the returned details.
-                    drnew["医生姓名"] = dr["bkc006"];//医生姓名
+                    drnew["医生姓名"] = dr["bkc007"];//医生姓名
                     drnew["处方日期"] = dr["akc221"];//处方日期
                     dt.Rows.Add(drnew);
                 }
@@ -1218,6 +1217,7 @@ namespace CynoBex.MyClass
                 {
                     // The value returned is officeno. cardno is filled but not returned. "" means
                     // the device or the read failed.
+                    InterfacClass.ykt_closedevice(warnmsg, errmsg);
                     return IpublicClass.ByteToString(officeno);
                 }
                 else

@@ -215,6 +215,7 @@ namespace DrareTo.MyClass
 
                     // The field list must match the service's reply order exactly. Inserting or
                     // removing a name shifts every later value.
+                    frmRyjbxxForm.Dispose();
                     return SetHashtable(strGrid, strRun);
                 }
             }

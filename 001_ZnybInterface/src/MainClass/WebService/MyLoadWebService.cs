@@ -25,10 +25,10 @@ namespace ZnybInterface.MainClass.WebService
             {
                 strUrl += "?WSDL";
             }
-            WebClient wc = new WebClient();
-            Stream stream = wc.OpenRead(strUrl);
-            ServiceDescription sd = ServiceDescription.Read(stream);
-            stream.Close();
+            ServiceDescription sd;
+            using (WebClient wc = new WebClient())
+            using (Stream stream = wc.OpenRead(strUrl))
+                sd = ServiceDescription.Read(stream);
             ServiceDescriptionImporter importer = new ServiceDescriptionImporter();
             // Only the SOAP binding is imported, and client proxy classes are generated.
             importer.ProtocolName = "Soap";
